@@ -58,6 +58,9 @@ namespace 客服通软件.dormeren.lanremex.com
             this.注销用户ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.功能导航ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.客户管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.客户跟进ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.消费记录管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.客户照片管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.客户分组管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.短信模块ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.短信管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -277,6 +280,9 @@ namespace 客服通软件.dormeren.lanremex.com
             // 
             this.功能导航ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.客户管理ToolStripMenuItem,
+            this.客户跟进ToolStripMenuItem,
+            this.消费记录管理ToolStripMenuItem,
+            this.客户照片管理ToolStripMenuItem,
             this.客户分组管理ToolStripMenuItem});
             this.功能导航ToolStripMenuItem.Name = "功能导航ToolStripMenuItem";
             this.功能导航ToolStripMenuItem.Size = new System.Drawing.Size(68, 21);
@@ -288,6 +294,27 @@ namespace 客服通软件.dormeren.lanremex.com
             this.客户管理ToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
             this.客户管理ToolStripMenuItem.Text = "客户管理";
             this.客户管理ToolStripMenuItem.Click += new System.EventHandler(this.客户管理ToolStripMenuItem_Click);
+            // 
+            // 客户跟进ToolStripMenuItem
+            // 
+            this.客户跟进ToolStripMenuItem.Name = "客户跟进ToolStripMenuItem";
+            this.客户跟进ToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
+            this.客户跟进ToolStripMenuItem.Text = "客户跟进";
+            this.客户跟进ToolStripMenuItem.Click += new System.EventHandler(this.客户跟进ToolStripMenuItem_Click);
+            // 
+            // 消费记录管理ToolStripMenuItem
+            // 
+            this.消费记录管理ToolStripMenuItem.Name = "消费记录管理ToolStripMenuItem";
+            this.消费记录管理ToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
+            this.消费记录管理ToolStripMenuItem.Text = "消费记录管理";
+            this.消费记录管理ToolStripMenuItem.Click += new System.EventHandler(this.消费记录管理ToolStripMenuItem_Click);
+            // 
+            // 客户照片管理ToolStripMenuItem
+            // 
+            this.客户照片管理ToolStripMenuItem.Name = "客户照片管理ToolStripMenuItem";
+            this.客户照片管理ToolStripMenuItem.Size = new System.Drawing.Size(148, 22);
+            this.客户照片管理ToolStripMenuItem.Text = "客户照片管理";
+            this.客户照片管理ToolStripMenuItem.Click += new System.EventHandler(this.客户照片管理ToolStripMenuItem_Click);
             // 
             // 客户分组管理ToolStripMenuItem
             // 
@@ -827,6 +854,9 @@ namespace 客服通软件.dormeren.lanremex.com
         private System.Windows.Forms.ToolStripMenuItem 注销用户ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 功能导航ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 客户管理ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 客户跟进ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 消费记录管理ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 客户照片管理ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 客户分组管理ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 短信模块ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 短信管理ToolStripMenuItem;

@@ -1344,9 +1344,12 @@ namespace 客服通软件.dormeren.lanremex.com
 
         #endregion
 
+        //取网页中选中的电话号码
         private string GetDialNum()
         {
-            return string.Empty;
+            IfacesEnumsStructsClasses.IHTMLDocument2 doc = webBrowser.WebbrowserObject.Document as IfacesEnumsStructsClasses.IHTMLDocument2;
+            string num = Regex.Replace(Utils.BigNumToSmall(doc?.selection?.createRange()?.text ?? string.Empty), @"[^0-9\-]+", string.Empty);
+            return Regex.IsMatch(num, "[0-9]") ? num : string.Empty;
         }
 
         private void 本市电话拨号ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1427,6 +1430,7 @@ namespace 客服通软件.dormeren.lanremex.com
 
         private void ShowSetting()
         {
+            new frmSetting(config).ShowDialog();
         }
 
         private void 电话设置ToolStripMenuItem_Click(object sender, EventArgs e)
@@ -1436,18 +1440,22 @@ namespace 客服通软件.dormeren.lanremex.com
 
         private void copy_Click(object sender, EventArgs e)
         {
+            ((IfacesEnumsStructsClasses.IHTMLDocument2)webBrowser.WebbrowserObject.Document).execCommand("Copy", false, null);
         }
 
         private void cut_Click(object sender, EventArgs e)
         {
+            ((IfacesEnumsStructsClasses.IHTMLDocument2)webBrowser.WebbrowserObject.Document).execCommand("Cut", false, null);
         }
 
         private void delete_Click(object sender, EventArgs e)
         {
+            ((IfacesEnumsStructsClasses.IHTMLDocument2)webBrowser.WebbrowserObject.Document).execCommand("Delete", false, null);
         }
 
         private void paste_Click(object sender, EventArgs e)
         {
+            ((IfacesEnumsStructsClasses.IHTMLDocument2)webBrowser.WebbrowserObject.Document).execCommand("Paste", false, null);
         }
 
         private void MainForm_FormClosing(object sender, FormClosingEventArgs e)
