@@ -117,7 +117,7 @@ namespace KeFuTong.Tests
         /// <summary>在子进程中运行场景 Scenarios.name，环境变量为 "名=值"；返回其输出</summary>
         public static string Child(string name, params string[] env)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + typeof(Harness).Assembly.Location + "\" " + name)
+            ProcessStartInfo psi = new ProcessStartInfo("mono", "\"" + Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "KeFuTong.Tests.exe") + "\" " + name)
             {
                 UseShellExecute = false,
                 RedirectStandardOutput = true,

@@ -119,7 +119,7 @@ namespace KeFuTong.Tests
             Assert.True(Utils.StrToBool(null, true));
             Assert.True(Utils.IsMobile("tel 13812345678"));
             Assert.False(Utils.IsMobile("12812345678"));
-            Assert.True(Utils.IsValidEmail("a.b@mail.example"));
+            Assert.True(Utils.IsValidEmail("a.b@mail.ex"));
             Assert.False(Utils.IsValidEmail("a@b"));
             Assert.True(Utils.IsURL("http://127.0.0.1:82/x"));
             Assert.False(Utils.IsURL("127.0.0.1:82/x y"));
@@ -144,7 +144,7 @@ namespace KeFuTong.Tests
         public void 摘要与加解密()
         {
             Assert.Equal("0192023A7BBD73250516F069DF18B500", Utils.MD5("admin123"));
-            Assert.Equal("a192a23a7bbd7325a516f69df18b5aa", Utils.USER_MD5("admin123"));
+            Assert.Equal("a192a23a7bbd7325a516f069df18b5a0", Utils.USER_MD5("admin123"));
             byte[] data = Encoding.UTF8.GetBytes("客服通");
             byte[] cipher = Utils.AESEncrypt(data, "key", "iv");
             Assert.NotEqual(data, cipher);

@@ -837,6 +837,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding);
                 string siteContent = responseStream.ReadToEnd();
+                webResponse.Close();
                 return siteContent;
             }
             catch (Exception ex)
@@ -943,6 +944,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding);
                 string siteContent = responseStream.ReadToEnd();
+                webResponse.Close();
                 return siteContent;
             }
             catch (Exception ex)
