@@ -21,7 +21,7 @@ namespace KeFuTong.Tests
 {
     public static class Harness
     {
-        public static readonly string Root = FindRoot();
+        public static readonly string Root = Environment.GetEnvironmentVariable("KFT_ROOT") ?? FindRoot();
         public static readonly string Bin = Path.Combine(Root, "bin");
 
         private static string FindRoot()
@@ -94,7 +94,7 @@ namespace KeFuTong.Tests
         }
 
         /// <summary>CRM 与厂商服务的替身，数据复制到临时目录</summary>
-        public static Server StartCrm()
+        public static Server StartCrm(int port = 0)
         {
             string data = TempDir();
             foreach (string f in Directory.GetFiles(Path.Combine(Root, "stubs/CrmServer/data"), "*", SearchOption.AllDirectories))
@@ -103,7 +103,7 @@ namespace KeFuTong.Tests
                 Directory.CreateDirectory(Path.GetDirectoryName(to));
                 File.Copy(f, to);
             }
-            int port = FreePort();
+            port = port == 0 ? FreePort() : port;
             return new Server("mono", "\"" + Path.Combine(Bin, "CrmServer.exe") + "\" " + port + " \"" + data + "\"", port, data);
         }
 
