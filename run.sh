@@ -8,7 +8,6 @@ cd "$(dirname "$0")"
 export MONO_IOMAP=all
 ROOT=$PWD
 CRM_PORT=${CRM_PORT:-18080}
-export KEHUBAO_PORT=${KEHUBAO_PORT:-9300}
 
 build() {
     xbuild /nologo /v:minimal KeFuTong.sln
@@ -34,6 +33,7 @@ case "$1" in
     start)
         build
         display
+        export KEHUBAO_PORT=${KEHUBAO_PORT:-9300}
         # CRM 与厂商服务的替身、FTP 替身（端口 821）
         mkdir -p bin/run/ftp
         [ -d bin/run/crm ] || cp -r stubs/CrmServer/data bin/run/crm

@@ -124,6 +124,7 @@ namespace KeFuTong.Tests
                 RedirectStandardError = true
             };
             psi.EnvironmentVariables["MONO_IOMAP"] = "all";
+            psi.EnvironmentVariables.Remove("KEHUBAO_PORT");
             foreach (string e in env)
             {
                 psi.EnvironmentVariables[e.Substring(0, e.IndexOf('='))] = e.Substring(e.IndexOf('=') + 1);
