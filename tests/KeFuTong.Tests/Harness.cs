@@ -192,14 +192,15 @@ namespace KeFuTong.Tests
         {
             Exception error = null;
             bool started = false;
-            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
-            timer.Tick += (s, e) =>
+            //脚本在 timer 的事件里运行，Mono 不重入同一个定时器：对话框由另一个定时器处理
+            System.Windows.Forms.Timer dialogs = new System.Windows.Forms.Timer { Interval = 100 };
+            dialogs.Tick += (s, e) =>
             {
                 foreach (Form f in Application.OpenForms.Cast<Form>().ToArray())
                 {
                     if (f.GetType().Name == "MessageBoxForm")
                     {
-                        Messages.Add(f.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(f) as string);
+                        Messages.Add(Get<string>(f, "msgbox_text"));
                         f.Close();
                     }
                     else if (f.Visible && f.Modal)
@@ -207,8 +208,13 @@ namespace KeFuTong.Tests
                         OnDialog(f);
                     }
                 }
+            };
+            dialogs.Start();
+            System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 100 };
+            timer.Tick += (s, e) =>
+            {
                 MainForm main = Application.OpenForms.OfType<MainForm>().FirstOrDefault();
-                if (started || main == null || !main.Visible)
+                if (started || main == null || !main.Visible || Application.OpenForms.Cast<Form>().Any(f => f.Visible && f.Modal))
                 {
                     return;
                 }
@@ -221,6 +227,10 @@ namespace KeFuTong.Tests
                 {
                     error = ex;
                 }
+                //脚本可能运行在启动时对话框的消息循环里：到主循环里再退出
+                System.Windows.Forms.Timer exit = new System.Windows.Forms.Timer { Interval = 300 };
+                exit.Tick += delegate { Application.Exit(); };
+                exit.Start();
                 Application.Exit();
             };
             timer.Start();
