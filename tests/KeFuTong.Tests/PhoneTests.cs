@@ -196,12 +196,17 @@ namespace KeFuTong.Tests
 
         public static void Scenario_Recording()
         {
-            Start("DiallingCode=010");
+            Start("DiallingCode=010", "RecordingSaveDays=30");
+            //过期的录音目录（Mono 取修改时间作创建时间）
+            string expired = Path.Combine(ExeDir, "录音", "20000101");
+            Directory.CreateDirectory(expired);
+            Directory.SetLastWriteTime(expired, new DateTime(2000, 1, 1));
             App.Run(main =>
             {
                 Box box = new Box();
                 box.Send("0 3", "0 4 13812345678", "0 1");
                 string wav = Call(box, "in");
+                Assert.False(Directory.Exists(expired));
                 TelView(1, "张三");
                 Recorded(wav, "in", "13812345678");
                 //拨出：摘机后拨号，号码按本地区号格式化
