@@ -35,11 +35,11 @@ namespace KeFuTong.Tests
             App.OnDialog = f =>
             {
                 //Mono 的保存对话框：文件名框里是建议的文件名
-                ComboBox name = Controls(f).OfType<ComboBox>().FirstOrDefault(c => c.Text == "xiaofei.csv");
+                ComboBox name = App.Controls(f).OfType<ComboBox>().FirstOrDefault(c => c.Text == "xiaofei.csv");
                 if (name != null)
                 {
                     name.Text = saveTo;
-                    Controls(f).OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
+                    App.Controls(f).OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
                     return true;
                 }
                 if (f is frmPrompt)
@@ -53,7 +53,7 @@ namespace KeFuTong.Tests
             App.Run(main =>
             {
                 App.Click(main, "消费记录管理ToolStripMenuItem");
-                LinkLabel link = Controls(App.Get<cEXWB>(main, "webBrowser")).OfType<LinkLabel>().First(l => l.Text == "xiaofei.csv");
+                LinkLabel link = App.Controls(App.Get<cEXWB>(main, "webBrowser")).OfType<LinkLabel>().First(l => l.Text == "xiaofei.csv");
                 typeof(LinkLabel).GetMethod("OnLinkClicked", Any).Invoke(link, new object[] { new LinkLabelLinkClickedEventArgs(link.Links[0]) });
                 Assert.True(App.WaitFor(() => prompt != null, 30000));
                 Assert.Contains(saveTo, prompt);
@@ -200,11 +200,6 @@ namespace KeFuTong.Tests
                 p.WaitForExit();
                 return output.Trim();
             }
-        }
-
-        private static Control[] Controls(Control c)
-        {
-            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x))).ToArray();
         }
     }
 }

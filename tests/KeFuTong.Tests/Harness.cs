@@ -267,6 +267,12 @@ namespace KeFuTong.Tests
             return o.GetType().GetMethod(name, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
         }
 
+        /// <summary>控件及其所有子控件</summary>
+        public static Control[] Controls(Control c)
+        {
+            return c.Controls.Cast<Control>().SelectMany(x => new[] { x }.Concat(Controls(x))).ToArray();
+        }
+
         public static void Click(MainForm f, string item)
         {
             Get<ToolStripMenuItem>(f, item).PerformClick();

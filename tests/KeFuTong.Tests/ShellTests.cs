@@ -155,7 +155,7 @@ namespace KeFuTong.Tests
                 Assert.Contains(pcName, text);
                 // 登录表单提交：客户端编号作为提交字段
                 App.Call(main, "GoYYUrl", "/login.aspx");
-                Button submit = browser.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.OfType<Button>()).First();
+                Button submit = App.Controls(browser).OfType<Button>().First();
                 submit.PerformClick();
                 Assert.Contains("KFT-Client-Code", PageText(browser));
                 Assert.Contains(GetHardCode.HardCode, PageText(browser));
@@ -226,7 +226,7 @@ namespace KeFuTong.Tests
                 Assert.Contains("13812345678", page.Text);
                 // 表单输入框里：粘贴、剪切、删除
                 App.Call(main, "GoYYUrl", "/login.aspx");
-                TextBox user = browser.Controls.Cast<Control>().SelectMany(c => c.Controls.Cast<Control>()).SelectMany(c => c.Controls.OfType<TextBox>()).First();
+                TextBox user = App.Controls(browser).OfType<TextBox>().Skip(1).First();
                 user.Focus();
                 App.Click(main, "paste");
                 Assert.Equal("13812345678", user.Text);
