@@ -126,6 +126,7 @@ namespace csExWB
             text.Dock = DockStyle.Fill;
             text.Enter += delegate { focused = text; doc.active = -1; };
             text.MouseDown += new MouseEventHandler(text_MouseDown);
+            text.ContextMenu = null;
             bar.Dock = DockStyle.Bottom;
             bar.Height = 160;
             bar.AutoScroll = true;
@@ -206,12 +207,13 @@ namespace csExWB
             text.ContextMenuStrip = ContextMenuStrip;
         }
 
+        //页面文字与表单文本框：右键时取得焦点，弹出控件的右键菜单（Mono 的文本框要去掉自带的菜单）
         private void text_MouseDown(object sender, MouseEventArgs e)
         {
-            focused = text;
+            focused = (TextBox)sender;
             if (e.Button == MouseButtons.Right)
             {
-                text.Focus();
+                focused.Focus();
                 if (WBContextMenu != null)
                 {
                     WBContextMenu(this, new ContextMenuEventArgs());
@@ -549,6 +551,8 @@ namespace csExWB
                     continue;
                 }
                 string target = new Uri(baseUri, href).ToString();
+                //target 是本页的子框架名时载入该框架
+                int to = doc.FindFrame(Attr(m.Groups[1].Value, "target") ?? string.Empty);
                 LinkLabel link = new LinkLabel();
                 link.AutoSize = true;
                 link.Text = PlainText(m.Groups[2].Value);
@@ -556,7 +560,7 @@ namespace csExWB
                 {
                     link.Text = href;
                 }
-                link.LinkClicked += delegate { BeginInvoke((MethodInvoker)delegate { Go(target, string.Empty, null, string.Empty, frame); }); };
+                link.LinkClicked += delegate { BeginInvoke((MethodInvoker)delegate { Go(target, string.Empty, null, string.Empty, to < 0 ? frame : to); }); };
                 Hook(link, frame);
                 bar.Controls.Add(link);
             }
@@ -618,6 +622,9 @@ namespace csExWB
                 t.Multiline = tag == "textarea";
                 t.Height = t.Multiline ? 60 : t.Height;
                 t.Width = 160;
+                t.ContextMenuStrip = ContextMenuStrip;
+                t.ContextMenu = null;
+                t.MouseDown += new MouseEventHandler(text_MouseDown);
                 Hook(t, frame);
                 box.Controls.Add(label);
                 box.Controls.Add(t);
