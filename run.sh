@@ -6,6 +6,8 @@
 set -e
 cd "$(dirname "$0")"
 export MONO_IOMAP=all
+# 以 bin\FindServer.exe 启动的程序，Mono 把 bin 的上一级当作程序目录：在 bin 里找程序集
+export MONO_PATH="$PWD/bin"
 ROOT=$PWD
 CRM_PORT=${CRM_PORT:-18080}
 
