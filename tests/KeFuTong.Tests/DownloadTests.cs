@@ -110,35 +110,24 @@ namespace KeFuTong.Tests
             string crm = Environment.GetEnvironmentVariable("CRM");
             string dir = App.Config(crm);
             File.Copy(Path.Combine(Harness.Bin, "FindServer.exe"), Path.Combine(dir, "FindServer.exe"));
-            File.Copy(Path.Combine(Harness.Bin, "客户端类库.dll"), Path.Combine(dir, "客户端类库.dll"));
+            string restarted = Restarter(dir, "cat server.txt");
             App.Run(main =>
             {
+                //菜单启动 dir\FindServer.exe，点确定：写 server.txt 并重启客服通软件
                 App.Click(main, "手工输入服务器地址ToolStripMenuItem");
-                string[] cmd = null;
-                Assert.True(App.WaitFor(() => (cmd = FindServerProcess(dir)) != null));
-                Process.GetProcessById(int.Parse(cmd[0])).Kill();
-                Assert.Equal(new[] { "InputServerUrl", crm }, cmd.Skip(cmd.ToList().FindIndex(a => a.EndsWith("FindServer.exe")) + 1));
+                Press(crm, "确定");
+                Assert.True(SpinWait.SpinUntil(() => File.Exists(restarted) && new FileInfo(restarted).Length > 0, 15000));
+                Assert.Equal(crm, File.ReadAllText(restarted).Trim());
             });
         }
 
-        //dir 里的 FindServer.exe 进程：进程号和命令行
-        private static string[] FindServerProcess(string dir)
+        //客服通软件的替身：被启动时在当前目录运行 command，输出写到 restarted，返回该文件
+        private static string Restarter(string dir, string command)
         {
-            foreach (string p in Directory.GetDirectories("/proc").Where(p => Path.GetFileName(p).All(char.IsDigit)))
-            {
-                try
-                {
-                    string[] cmd = File.ReadAllText(Path.Combine(p, "cmdline")).TrimEnd('\0').Split('\0');
-                    if (cmd.Any(a => a.StartsWith(dir) && a.EndsWith("FindServer.exe")))
-                    {
-                        return new[] { Path.GetFileName(p) }.Concat(cmd).ToArray();
-                    }
-                }
-                catch (IOException)
-                {
-                }
-            }
-            return null;
+            string exe = Path.Combine(dir, "客服通软件.exe");
+            File.WriteAllText(exe, "#!/bin/sh\n" + command + " > restarted\n");
+            Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+            return Path.Combine(dir, "restarted");
         }
 
         [Fact]
@@ -147,12 +136,8 @@ namespace KeFuTong.Tests
             string dir = Harness.TempDir();
             File.Copy(Path.Combine(Harness.Bin, "FindServer.exe"), Path.Combine(dir, "FindServer.exe"));
             File.Copy(Path.Combine(Harness.Bin, "客户端类库.dll"), Path.Combine(dir, "客户端类库.dll"));
-            //客服通软件的替身：被启动时在当前目录留下 restarted
-            string exe = Path.Combine(dir, "客服通软件.exe");
-            File.WriteAllText(exe, "#!/bin/sh\npwd > restarted\n");
-            Process.Start("chmod", "+x \"" + exe + "\"").WaitForExit();
+            string restarted = Restarter(dir, "pwd");
             string serverTxt = Path.Combine(dir, "server.txt");
-            string restarted = Path.Combine(dir, "restarted");
 
             FindServer(dir, "确定");
             Assert.Equal("http://127.0.0.1:1234", File.ReadAllText(serverTxt));
@@ -176,9 +161,7 @@ namespace KeFuTong.Tests
             {
                 try
                 {
-                    string id = null;
-                    Assert.True(SpinWait.SpinUntil(() => (id = Xdotool("search --onlyvisible --name .").Split('\n').FirstOrDefault(w => w.Length > 0 && Xdotool("getwindowname " + w) == button)) != null, 20000));
-                    Xdotool("mousemove --window " + id + " 5 5 click 1");
+                    Press("http://127.0.0.1:1234", button);
                     Assert.True(p.WaitForExit(15000));
                 }
                 finally
@@ -191,15 +174,14 @@ namespace KeFuTong.Tests
             }
         }
 
-        private static string Xdotool(string args)
+        //等另一个进程显示地址为 url 的输入框，再用 xdotool 点名为 button 的按钮
+        //（先由 xdotool 自己等：反复新建 X 连接时，正在启动的程序偶尔连不上 X）
+        private static void Press(string url, string button)
         {
-            ProcessStartInfo psi = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
-            using (Process p = Process.Start(psi))
-            {
-                string output = p.StandardOutput.ReadToEnd();
-                p.WaitForExit();
-                return output.Trim();
-            }
+            Assert.NotEqual(string.Empty, Harness.Xdotool("search --sync --onlyvisible --name \"^" + url + "$\""));
+            string id = null;
+            Assert.True(SpinWait.SpinUntil(() => (id = Harness.Xdotool("search --onlyvisible --name .").Split('\n').FirstOrDefault(w => w.Length > 0 && Harness.Xdotool("getwindowname " + w) == button)) != null, 20000));
+            Harness.Xdotool("mousemove --window " + id + " 5 5 click 1");
         }
     }
 }

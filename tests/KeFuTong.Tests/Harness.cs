@@ -146,6 +146,17 @@ namespace KeFuTong.Tests
             }
         }
 
+        public static string Xdotool(string args)
+        {
+            ProcessStartInfo psi = new ProcessStartInfo("timeout", "20 xdotool " + args) { UseShellExecute = false, RedirectStandardOutput = true, RedirectStandardError = true, StandardOutputEncoding = Encoding.UTF8 };
+            using (Process p = Process.Start(psi))
+            {
+                string output = p.StandardOutput.ReadToEnd();
+                p.WaitForExit();
+                return output.Trim();
+            }
+        }
+
         public static int Main(string[] args)
         {
             try
@@ -276,6 +287,24 @@ namespace KeFuTong.Tests
         public static void Click(MainForm f, string item)
         {
             Get<ToolStripMenuItem>(f, item).PerformClick();
+        }
+
+        /// <summary>像用户那样用鼠标（xdotool）点控件上的 p 处</summary>
+        public static void Mouse(Control c, System.Drawing.Point p, int button)
+        {
+            System.Drawing.Point at = c.PointToScreen(p);
+            Harness.Xdotool("mousemove " + at.X + " " + at.Y + " click " + button);
+        }
+
+        /// <summary>在页面控件的 p 处右击，弹出程序的右键菜单后点其中的 item</summary>
+        public static void RightMenu(MainForm f, Control c, System.Drawing.Point p, string item)
+        {
+            ContextMenuStrip menu = Get<ContextMenuStrip>(f, "contextMenuStrip_InBrowser");
+            Mouse(c, p, 3);
+            Assert.True(WaitFor(() => menu.Visible, 5000), "右键没有弹出程序的菜单");
+            System.Drawing.Rectangle r = Get<ToolStripMenuItem>(f, item).Bounds;
+            Mouse(menu, new System.Drawing.Point(r.X + 30, r.Y + r.Height / 2), 1);
+            Assert.True(WaitFor(() => !menu.Visible, 5000));
         }
     }
 }

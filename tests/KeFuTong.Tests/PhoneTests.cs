@@ -181,7 +181,9 @@ namespace KeFuTong.Tests
             page.SelectionStart = page.Text.IndexOf(select);
             page.SelectionLength = select.Length;
             Assert.True(page.SelectionStart >= 0);
-            App.Click(main, item);
+            //在选中的号码上右击，点程序右键菜单里的拨号项
+            System.Drawing.Point at = page.GetPositionFromCharIndex(page.SelectionStart + 1);
+            App.RightMenu(main, page, new System.Drawing.Point(at.X + 2, at.Y + 5), item);
             if (dialled != null)
             {
                 Assert.Equal("dial 0 ," + dialled, box.Wait("dial "));

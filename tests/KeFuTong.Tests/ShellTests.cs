@@ -153,6 +153,13 @@ namespace KeFuTong.Tests
                 string text = PageText(browser);
                 Assert.Equal(2, text.Split(new[] { code }, StringSplitOptions.None).Length - 1);
                 Assert.Contains(pcName, text);
+                // 指向子框架的链接（target="kehuframe"）：只重新载入该框架，框架名找到后带上客户端头
+                string crm = Environment.GetEnvironmentVariable("CRM");
+                int loads = Utils.GetLogContent(crm).Split('\n').Count(l => l.Contains("GET /kehu.aspx"));
+                App.Mouse(App.Controls(browser).OfType<LinkLabel>().Single(l => l.Text == "刷新客户列表"), new System.Drawing.Point(5, 5), 1);
+                Assert.True(App.WaitFor(() => Utils.GetLogContent(crm).Split('\n').Count(l => l.Contains("GET /kehu.aspx")) == loads + 1));
+                Assert.Equal(crm + "/kehugroup.aspx", browser.LocationUrl);
+                Assert.Equal(text, PageText(browser));
                 // 登录表单提交：客户端编号作为提交字段
                 App.Call(main, "GoYYUrl", "/login.aspx");
                 Button submit = App.Controls(browser).OfType<Button>().First();
@@ -215,28 +222,31 @@ namespace KeFuTong.Tests
         {
             RunLoggedIn((main, browser) =>
             {
+                // 用鼠标右击页面文字或表单输入框，点程序右键菜单里的项
+                System.Drawing.Point inside = new System.Drawing.Point(3, 5);
                 App.Click(main, "客户管理ToolStripMenuItem");
                 TextBox page = browser.Controls.OfType<TextBox>().First();
                 int at = page.Text.IndexOf("13812345678");
-                page.Focus();
                 page.Select(at, 11);
-                App.Click(main, "copy");
+                System.Drawing.Point p = page.GetPositionFromCharIndex(at + 1);
+                App.RightMenu(main, page, new System.Drawing.Point(p.X + 2, p.Y + 5), "copy");
                 Assert.Equal("13812345678", Clipboard.GetText());
-                App.Click(main, "cut");
+                App.RightMenu(main, page, new System.Drawing.Point(p.X + 2, p.Y + 5), "cut");
                 Assert.Contains("13812345678", page.Text);
-                // 表单输入框里：粘贴、剪切、删除
-                App.Call(main, "GoYYUrl", "/login.aspx");
-                TextBox user = App.Controls(browser).OfType<TextBox>().Skip(1).First();
-                user.Focus();
-                App.Click(main, "paste");
-                Assert.Equal("13812345678", user.Text);
-                user.Select(0, 3);
-                App.Click(main, "cut");
-                Assert.Equal("12345678", user.Text);
+                // 表单输入框里：粘贴、剪切、删除，再提交
+                App.Click(main, "发送新短信ToolStripMenuItem");
+                TextBox mobile = App.Controls(browser).OfType<TextBox>().Skip(1).First();
+                App.RightMenu(main, mobile, inside, "paste");
+                Assert.Equal("13812345678", mobile.Text);
+                mobile.Select(0, 3);
+                App.RightMenu(main, mobile, inside, "cut");
+                Assert.Equal("12345678", mobile.Text);
                 Assert.Equal("138", Clipboard.GetText());
-                user.Select(0, 4);
-                App.Click(main, "delete");
-                Assert.Equal("5678", user.Text);
+                mobile.Select(0, 4);
+                App.RightMenu(main, mobile, inside, "delete");
+                Assert.Equal("5678", mobile.Text);
+                App.Controls(browser).OfType<Button>().First().PerformClick();
+                Assert.True(App.WaitFor(() => PageText(browser).Contains("mobile 5678")));
             });
         }
 
