@@ -296,11 +296,12 @@ namespace KeFuTong.Tests
             Harness.Xdotool("mousemove " + at.X + " " + at.Y + " click " + button);
         }
 
-        /// <summary>在页面控件的 p 处右击，弹出程序的右键菜单后点其中的 item</summary>
-        public static void RightMenu(MainForm f, Control c, System.Drawing.Point p, string item)
+        /// <summary>在页面文本框的选中处右击，弹出程序的右键菜单后点其中的 item</summary>
+        public static void RightMenu(MainForm f, TextBox t, string item)
         {
             ContextMenuStrip menu = Get<ContextMenuStrip>(f, "contextMenuStrip_InBrowser");
-            Mouse(c, p, 3);
+            System.Drawing.Point p = t.GetPositionFromCharIndex(t.SelectionStart);
+            Mouse(t, new System.Drawing.Point(p.X + 3, p.Y + 5), 3);
             Assert.True(WaitFor(() => menu.Visible, 5000), "右键没有弹出程序的菜单");
             System.Drawing.Rectangle r = Get<ToolStripMenuItem>(f, item).Bounds;
             Mouse(menu, new System.Drawing.Point(r.X + 30, r.Y + r.Height / 2), 1);

@@ -182,8 +182,7 @@ namespace KeFuTong.Tests
             page.SelectionLength = select.Length;
             Assert.True(page.SelectionStart >= 0);
             //在选中的号码上右击，点程序右键菜单里的拨号项
-            System.Drawing.Point at = page.GetPositionFromCharIndex(page.SelectionStart + 1);
-            App.RightMenu(main, page, new System.Drawing.Point(at.X + 2, at.Y + 5), item);
+            App.RightMenu(main, page, item);
             if (dialled != null)
             {
                 Assert.Equal("dial 0 ," + dialled, box.Wait("dial "));

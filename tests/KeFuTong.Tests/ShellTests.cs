@@ -155,9 +155,10 @@ namespace KeFuTong.Tests
                 Assert.Contains(pcName, text);
                 // 指向子框架的链接（target="kehuframe"）：只重新载入该框架，框架名找到后带上客户端头
                 string crm = Environment.GetEnvironmentVariable("CRM");
-                int loads = Utils.GetLogContent(crm).Split('\n').Count(l => l.Contains("GET /kehu.aspx"));
+                Func<int> loads = () => Utils.GetLogContent(crm).Split('\n').Count(l => l.Contains("GET /kehu.aspx"));
+                int before = loads();
                 App.Mouse(App.Controls(browser).OfType<LinkLabel>().Single(l => l.Text == "刷新客户列表"), new System.Drawing.Point(5, 5), 1);
-                Assert.True(App.WaitFor(() => Utils.GetLogContent(crm).Split('\n').Count(l => l.Contains("GET /kehu.aspx")) == loads + 1));
+                Assert.True(App.WaitFor(() => loads() == before + 1));
                 Assert.Equal(crm + "/kehugroup.aspx", browser.LocationUrl);
                 Assert.Equal(text, PageText(browser));
                 // 登录表单提交：客户端编号作为提交字段
@@ -223,27 +224,25 @@ namespace KeFuTong.Tests
             RunLoggedIn((main, browser) =>
             {
                 // 用鼠标右击页面文字或表单输入框，点程序右键菜单里的项
-                System.Drawing.Point inside = new System.Drawing.Point(3, 5);
                 App.Click(main, "客户管理ToolStripMenuItem");
                 TextBox page = browser.Controls.OfType<TextBox>().First();
                 int at = page.Text.IndexOf("13812345678");
                 page.Select(at, 11);
-                System.Drawing.Point p = page.GetPositionFromCharIndex(at + 1);
-                App.RightMenu(main, page, new System.Drawing.Point(p.X + 2, p.Y + 5), "copy");
+                App.RightMenu(main, page, "copy");
                 Assert.Equal("13812345678", Clipboard.GetText());
-                App.RightMenu(main, page, new System.Drawing.Point(p.X + 2, p.Y + 5), "cut");
+                App.RightMenu(main, page, "cut");
                 Assert.Contains("13812345678", page.Text);
                 // 表单输入框里：粘贴、剪切、删除，再提交
                 App.Click(main, "发送新短信ToolStripMenuItem");
                 TextBox mobile = App.Controls(browser).OfType<TextBox>().Skip(1).First();
-                App.RightMenu(main, mobile, inside, "paste");
+                App.RightMenu(main, mobile, "paste");
                 Assert.Equal("13812345678", mobile.Text);
                 mobile.Select(0, 3);
-                App.RightMenu(main, mobile, inside, "cut");
+                App.RightMenu(main, mobile, "cut");
                 Assert.Equal("12345678", mobile.Text);
                 Assert.Equal("138", Clipboard.GetText());
                 mobile.Select(0, 4);
-                App.RightMenu(main, mobile, inside, "delete");
+                App.RightMenu(main, mobile, "delete");
                 Assert.Equal("5678", mobile.Text);
                 App.Controls(browser).OfType<Button>().First().PerformClick();
                 Assert.True(App.WaitFor(() => PageText(browser).Contains("mobile 5678")));
