@@ -106,6 +106,7 @@ namespace KeFuTong.Tests
             Assert.Equal("a b", Utils.GetQueryString("?x=a+b&y=%E4%B8%AD")["x"]);
             Assert.Equal("中", Utils.GetQueryString("?x=a+b&y=%E4%B8%AD")["y"]);
             Assert.Equal("中", Utils.GetQueryString("y=%D6%D0")["y"]);
+            Assert.Equal("中a", Utils.GetQueryString("y=%e4%b8%ada")["y"]);
             Assert.Equal("%E4", Utils.GetQueryString("y=%E4&z", Encoding.UTF8, false)["y"]);
             Assert.Null(Utils.GetQueryString(""));
             Assert.Equal(string.Empty, Utils.UrlEncode(null));
@@ -128,6 +129,7 @@ namespace KeFuTong.Tests
             Assert.True(Utils.IsDomain("kftserver.example"));
             Assert.False(Utils.IsDomain("localhost"));
             Assert.Equal("a\\\\b\\\"", Utils.JsonCharFilter("a\\b\""));
+            Assert.Equal("a\\nb\\tc\\r", Utils.JsonCharFilter("a\nb\tc\r"));
             Assert.Equal("http://a.example", Utils.UriFullServer(new Uri("http://a.example:80/x")));
             Assert.Equal("http://a.example:82", Utils.UriFullServer(new Uri("http://a.example:82/x")));
             DataTable table = new DataTable();

@@ -301,7 +301,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 //将已经解码的字符再次进行编码看是否与UrlString相同，如果相同则是用传入的编码种类 
                 //否则，如果不相同就是用系统默认的页编码如(gb2312) 
                 string encode = HttpUtility.UrlEncode(code, utf8).ToUpper();
-                if (str == encode)
+                if (str.ToUpper() == encode)
                     encoding = System.Text.Encoding.UTF8;
                 else encoding = Encoding.GetEncoding("gb2312");
             }
@@ -381,12 +381,12 @@ namespace 客户端类库.dormeren.lanremex.com
         public static string JsonCharFilter(string sourceStr)
         {
             sourceStr = sourceStr.Replace("\\", "\\\\");
-            sourceStr = sourceStr.Replace("\b", "\\\b");
-            sourceStr = sourceStr.Replace("\t", "\\\t");
-            sourceStr = sourceStr.Replace("\n", "\\\n");
-            sourceStr = sourceStr.Replace("\n", "\\\n");
-            sourceStr = sourceStr.Replace("\f", "\\\f");
-            sourceStr = sourceStr.Replace("\r", "\\\r");
+            sourceStr = sourceStr.Replace("\b", "\\b");
+            sourceStr = sourceStr.Replace("\t", "\\t");
+            sourceStr = sourceStr.Replace("\n", "\\n");
+            sourceStr = sourceStr.Replace("\n", "\\n");
+            sourceStr = sourceStr.Replace("\f", "\\f");
+            sourceStr = sourceStr.Replace("\r", "\\r");
             sourceStr = sourceStr.Replace("\"", "\\\"");
             return sourceStr;
         }
@@ -402,7 +402,17 @@ namespace 客户端类库.dormeren.lanremex.com
             Process thisProcess = Process.GetCurrentProcess();
             foreach (Process p in Process.GetProcesses())
             {
-                if (p.ProcessName.Equals(name))
+                string processName;
+                try
+                {
+                    processName = p.ProcessName;
+                }
+                catch (InvalidOperationException)
+                {
+                    //进程刚刚退出，取不到名称
+                    continue;
+                }
+                if (processName.Equals(name))
                 {
                     if (p.Id != thisProcess.Id)
                     {
@@ -473,9 +483,9 @@ namespace 客户端类库.dormeren.lanremex.com
             try
             {
                 Log("尝试自动启动WMI服务", "StartWMIService");
-                ProcessStartInfo startInfo = new ProcessStartInfo("sc.exe", "config Winmgmt start= auto") { CreateNoWindow = true, WorkingDirectory = @"%windir%\system32\", WindowStyle = ProcessWindowStyle.Hidden };
+                ProcessStartInfo startInfo = new ProcessStartInfo("sc.exe", "config Winmgmt start= auto") { CreateNoWindow = true, WorkingDirectory = Environment.ExpandEnvironmentVariables(@"%windir%\system32\"), WindowStyle = ProcessWindowStyle.Hidden };
                 Process.Start(startInfo);
-                startInfo = new ProcessStartInfo("sc.exe", "start Winmgmt") { CreateNoWindow = true, WorkingDirectory = @"%windir%\system32\", WindowStyle = ProcessWindowStyle.Hidden };
+                startInfo = new ProcessStartInfo("sc.exe", "start Winmgmt") { CreateNoWindow = true, WorkingDirectory = Environment.ExpandEnvironmentVariables(@"%windir%\system32\"), WindowStyle = ProcessWindowStyle.Hidden };
                 Process.Start(startInfo);
             }
             catch
@@ -625,7 +635,7 @@ namespace 客户端类库.dormeren.lanremex.com
         {
             if (str == null)
                 return defValue;
-            if (str.Length > 0 && str.Length <= 11 && Regex.IsMatch(str, @"^[-]?[0-9]*$"))
+            if (str.Length > 0 && str.Length <= 11 && Regex.IsMatch(str, @"^[-]?[0-9]+$"))
             {
                 if ((str.Length < 10 || (str.Length == 10 && str[0] == '1')
                     || (str.Length == 11 && str[0] == '-' && str[1] == '1')))
@@ -835,10 +845,12 @@ namespace 客户端类库.dormeren.lanremex.com
                 webRequest.Timeout = 1000*TimeOut;
                 webRequest.Method = "GET";
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
-                System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding);
-                string siteContent = responseStream.ReadToEnd();
-                webResponse.Close();
-                return siteContent;
+                using (System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding))
+                {
+                    string siteContent = responseStream.ReadToEnd();
+                    webResponse.Close();
+                    return siteContent;
+                }
             }
             catch (Exception ex)
             {
@@ -942,10 +954,12 @@ namespace 客户端类库.dormeren.lanremex.com
 
                 //取回服务器响应数据
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
-                System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding);
-                string siteContent = responseStream.ReadToEnd();
-                webResponse.Close();
-                return siteContent;
+                using (System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding))
+                {
+                    string siteContent = responseStream.ReadToEnd();
+                    webResponse.Close();
+                    return siteContent;
+                }
             }
             catch (Exception ex)
             {
