@@ -173,7 +173,6 @@ public class BriSDKLib
             string filename = path.Replace('\\', Path.DirectorySeparatorChar);
             try
             {
-                Directory.CreateDirectory(Path.GetDirectoryName(filename));
                 WriteWave(filename, 0);
                 Recording rec = new Recording();
                 rec.Filename = filename;

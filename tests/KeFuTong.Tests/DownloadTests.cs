@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using csExWB;
 using Xunit;
+using 客户端类库.dormeren.lanremex.com;
 using 客服通软件.dormeren.lanremex.com;
 
 namespace KeFuTong.Tests
@@ -58,6 +59,15 @@ namespace KeFuTong.Tests
                 Assert.True(App.WaitFor(() => prompt != null, 30000));
                 Assert.Contains(saveTo, prompt);
                 Assert.Equal(File.ReadAllBytes(served), File.ReadAllBytes(saveTo));
+                //文件名里带 ..\ 也只下载到程序目录
+                prompt = null;
+                File.Delete(saveTo);
+                string outside = Path.Combine(Path.GetDirectoryName(Utils.GetCurrentDirectory()), "xiaofei.csv");
+                File.Delete(outside);
+                App.Get<cEXWB>(main, "webBrowser").Navigate(Environment.GetEnvironmentVariable("CRM") + "/do.ashx?action=download&filename=..%5Cxiaofei.csv");
+                Assert.True(App.WaitFor(() => prompt != null, 30000));
+                Assert.Equal(File.ReadAllBytes(served), File.ReadAllBytes(saveTo));
+                Assert.False(File.Exists(outside));
             });
         }
 

@@ -213,17 +213,23 @@ namespace KeFuTong.Tests
                 //拨出：摘机后拨号，号码按本地区号格式化
                 box.Send("0 1", "0 20 12345678");
                 Recorded(Call(box, "out"), "out", "010-12345678");
+                //对方挂机：录音照样停止、上传；之后放下话筒，没有录音也照常复位设备
+                box.Send("0 1", "0 20 12345678");
+                Recorded(Call(box, "out", "0 17"), "out", "010-12345678");
+                box.Send("0 2");
+                box.Wait("hook 0 0");
+                box.Wait("open");
             });
         }
 
         //摘机后等录音开始，约一秒后挂机；返回开始录音的文件
-        private static string Call(Box box, string type)
+        private static string Call(Box box, string type, string hangup = "0 2")
         {
             string wav = box.Wait("record 0 start ").Substring("record 0 start ".Length);
             Assert.Equal(Path.Combine(ExeDir, "录音", Day), Path.GetDirectoryName(wav));
             Assert.EndsWith("0_" + type + ".wav", wav);
             App.WaitFor(() => false, 1000);
-            box.Send("0 2");
+            box.Send(hangup);
             box.Wait("record 0 stop ");
             box.Wait("open");
             return wav;

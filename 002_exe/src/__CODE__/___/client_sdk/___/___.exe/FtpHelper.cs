@@ -199,7 +199,15 @@ namespace 客服通软件.dormeren.lanremex.com
                 c.Close();
                 throw new TimeoutException("连接超时");
             }
-            c.EndConnect(ar);
+            try
+            {
+                c.EndConnect(ar);
+            }
+            catch
+            {
+                c.Close();
+                throw;
+            }
             return c;
         }
 

@@ -300,10 +300,12 @@ namespace 客服通软件.dormeren.lanremex.com
                         break;
                     case 17:
                         strValue = "通道" + EventData.uChannelID.ToString() + "：远程挂机 ";
+                        StopRecord(EventData.uChannelID);
                         EndTalk(EventData.uChannelID);
                         break;
                     case 18:
                         strValue = "通道" + EventData.uChannelID.ToString() + "：接收到忙音,线路已经断开 ";
+                        StopRecord(EventData.uChannelID);
                         EndTalk(EventData.uChannelID);
                         break;
                     case 19:
@@ -428,7 +430,7 @@ namespace 客服通软件.dormeren.lanremex.com
         {
             ShowMsg("channel " + iChannelNum.ToString() + " 开始录音");
             DateTime now = DateTime.Now;
-            string recordDirectory = Path.GetDirectoryName(Application.ExecutablePath) + "\\录音";
+            string recordDirectory = Path.GetDirectoryName(Application.ExecutablePath) + "\\录音\\" + now.ToString("yyyyMMdd");
             if (!Directory.Exists(recordDirectory))
             {
                 Directory.CreateDirectory(recordDirectory);
@@ -442,7 +444,7 @@ namespace 客服通软件.dormeren.lanremex.com
             {
                 type = arrInOutNum[iChannelNum].StartsWith("来电") ? "in" : "out";
             }
-            arrFilename[iChannelNum] = recordDirectory + "\\" + now.ToString("yyyyMMdd") + "\\"
+            arrFilename[iChannelNum] = recordDirectory + "\\"
                 + now.Hour.ToString().PadLeft(2, '0') + "'"
                 + now.Minute.ToString().PadLeft(2, '0') + "'"
                 + now.Second.ToString().PadLeft(2, '0') + "'"
@@ -518,7 +520,7 @@ namespace 客服通软件.dormeren.lanremex.com
 
         private void StopRecord(int iChannelNum)
         {
-            if (arrRecordFileHandle[iChannelNum] < 0)
+            if (arrRecordFileHandle[iChannelNum] < 0 || string.IsNullOrEmpty(arrFilename[iChannelNum]))
             {
                 return;
             }
@@ -633,6 +635,7 @@ namespace 客服通软件.dormeren.lanremex.com
                     else
                     {
                         Utils.Log(ftp.errormessage, "MainForm.UploadToServerByFTP line 735");
+                        ftp.Disconnect();
                     }
                 }
                 else
@@ -643,6 +646,7 @@ namespace 客服通软件.dormeren.lanremex.com
             catch (Exception er)
             {
                 Utils.LogException(er, "MainForm.UploadToServerByFTP line 746");
+                ftp.Disconnect();
                 ShowMsg("上传文件失败");
             }
             ShowMsg("上传文件成功 " + recParm.RemoteFilename);
@@ -997,7 +1001,7 @@ namespace 客服通软件.dormeren.lanremex.com
                         if (!string.IsNullOrEmpty(filename))
                         {
                             filename = Utils.UrlDecode(filename);
-                            filename = filename.Substring(filename.LastIndexOf("/") + 1);
+                            filename = filename.Substring(filename.LastIndexOfAny(new char[] { '/', '\\' }) + 1);
                         }
                         else
                         {
