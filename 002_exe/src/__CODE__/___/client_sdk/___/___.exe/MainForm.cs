@@ -636,11 +636,13 @@ namespace 客服通软件.dormeren.lanremex.com
                     {
                         Utils.Log(ftp.errormessage, "MainForm.UploadToServerByFTP line 735");
                         ftp.Disconnect();
+                        return;
                     }
                 }
                 else
                 {
                     Utils.Log("链接ftp失败：" + ftp.errormessage, "MainForm.UploadToServerByFTP line 741");
+                    return;
                 }
             }
             catch (Exception er)
@@ -648,6 +650,7 @@ namespace 客服通软件.dormeren.lanremex.com
                 Utils.LogException(er, "MainForm.UploadToServerByFTP line 746");
                 ftp.Disconnect();
                 ShowMsg("上传文件失败");
+                return;
             }
             ShowMsg("上传文件成功 " + recParm.RemoteFilename);
         }
