@@ -194,13 +194,12 @@ namespace 客服通软件.dormeren.lanremex.com
             TcpClient c = new TcpClient();
             c.ReceiveTimeout = c.SendTimeout = timeout;
             IAsyncResult ar = c.BeginConnect(h, p, null, null);
-            if (!ar.AsyncWaitHandle.WaitOne(timeout))
-            {
-                c.Close();
-                throw new TimeoutException("连接超时");
-            }
             try
             {
+                if (!ar.AsyncWaitHandle.WaitOne(timeout))
+                {
+                    throw new TimeoutException("连接超时");
+                }
                 c.EndConnect(ar);
             }
             catch
