@@ -184,8 +184,8 @@ namespace 客户端类库.dormeren.lanremex.com
             for (int i = 0; i < num.Length; i++)
             {
                 char tempNum = num[i];
-                charint = (int)tempNum;
-                charchange = (int)tempNum;
+                charint = tempNum;
+                charchange = tempNum;
                 if (charint >= 65296 && charint <= 65305) charchange = charint - 65248;
                 if (charint == 65291) charchange = 43;//+号比对
                 if (charint == 65293) charchange = 45;//-号比对
@@ -565,8 +565,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 return defval;
             try
             {
-                bool result = Convert.ToBoolean(row[fieldname]);
-                return result;
+                return Convert.ToBoolean(row[fieldname]);
             }
             catch
             {
@@ -654,8 +653,7 @@ namespace 客户端类库.dormeren.lanremex.com
         /// <returns></returns>
         public static string GetLogContent(string httphost)
         {
-            string str = Utils.GetPage(httphost + "/do.ashx?action=getlogcontent", Encoding.UTF8);
-            return str;
+            return Utils.GetPage(httphost + "/do.ashx?action=getlogcontent", Encoding.UTF8);
         }
         /// <summary>
         /// 获取医院名称
@@ -664,8 +662,7 @@ namespace 客户端类库.dormeren.lanremex.com
         /// <returns></returns>
         public static string GetHospitalName(string httphost)
         {
-            string str = Utils.GetPage(httphost + "/do.ashx?action=GetHospitalName", Encoding.UTF8);
-            return str;
+            return Utils.GetPage(httphost + "/do.ashx?action=GetHospitalName", Encoding.UTF8);
         }
 
 
@@ -782,12 +779,12 @@ namespace 客户端类库.dormeren.lanremex.com
         public static string USER_MD5(string str)
         {
             byte[] oldbytes = System.Text.Encoding.Default.GetBytes(str);
-            MD5CryptoServiceProvider des = new MD5CryptoServiceProvider();
-            oldbytes = des.ComputeHash(oldbytes);
-            string ramkey = "";
+            MD5CryptoServiceProvider md5 = new MD5CryptoServiceProvider();
+            oldbytes = md5.ComputeHash(oldbytes);
+            string hash = "";
             for (int i = 0; i < oldbytes.Length; i++) //Length = 16
-                ramkey += oldbytes[i].ToString("x").PadLeft(2, 'a');
-            return ramkey;
+                hash += oldbytes[i].ToString("x").PadLeft(2, 'a');
+            return hash;
         }
 
         /// <summary>
@@ -884,8 +881,7 @@ namespace 客户端类库.dormeren.lanremex.com
             {
                 if (wex.Response != null)
                 {
-                    var status = ((HttpWebResponse)wex.Response).StatusCode;
-                    return status;
+                    return ((HttpWebResponse)wex.Response).StatusCode;
                 }
                 else return HttpStatusCode.SeeOther;
             }
@@ -1135,8 +1131,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 PDSASymmetric des = new PDSASymmetric(PDSASymmetric.PDSAEncryptionType.DES_CBC_PKCS7);
                 des.key = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
                 des.IV = new byte[] { 8, 7, 6, 5, 4, 3, 2, 1 };
-                string output = des.Encrypt(str);
-                return output;
+                return des.Encrypt(str);
             }
             catch (Exception)
             {
@@ -1159,8 +1154,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 PDSASymmetric des = new PDSASymmetric(PDSASymmetric.PDSAEncryptionType.DES_CBC_PKCS7);
                 des.key = new byte[] { 1, 2, 3, 4, 5, 6, 7, 8 };
                 des.IV = new byte[] { 8, 7, 6, 5, 4, 3, 2, 1 };
-                string input = des.Decrypt(str);
-                return input;
+                return des.Decrypt(str);
             }
             catch (Exception)
             {
@@ -1197,8 +1191,8 @@ namespace 客户端类库.dormeren.lanremex.com
         /// <param name="strBody"></param>
         public static void SendMail(string strSubject, string strBody)
         {
-            string mailmsg = "support@mail.example";
-            MailMessage message = new MailMessage("notify@mail.example", mailmsg);
+            string mailto = "support@mail.example";
+            MailMessage message = new MailMessage("notify@mail.example", mailto);
 
             message.Subject = strSubject;
             message.Body = strBody.Replace("\n", "<BR />");
