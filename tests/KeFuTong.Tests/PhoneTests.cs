@@ -94,7 +94,7 @@ namespace KeFuTong.Tests
                 Assert.True(main.bOpen);
                 box.Wait("open");
                 App.Click(main, "关闭客户宝ToolStripMenuItem");
-                App.Click(main, "打开客户宝管理ToolStripMenuItem");
+                App.Click(main, "重新检测客户宝ToolStripMenuItem");
                 Assert.Equal("客户宝状态：已开启", msg.Text);
                 Assert.True(msg.Visible && main.bOpen);
                 box.Wait("open");
@@ -166,12 +166,12 @@ namespace KeFuTong.Tests
                 cEXWB web = App.Get<cEXWB>(main, "webBrowser");
                 TextBox page = web.Controls.OfType<TextBox>().First();
                 Assert.True(App.WaitFor(() => web.LocationUrl.EndsWith("/kehu.aspx") && page.Text.Contains("13812345678")));
-                Dial(main, page, box, "13812345678", "电话拨号ToolStripMenuItem", "13812345678");
-                Dial(main, page, box, "13812345678", "加0拨号ToolStripMenuItem", "013812345678");
+                Dial(main, page, box, "13812345678", "本市电话拨号ToolStripMenuItem", "13812345678");
+                Dial(main, page, box, "13812345678", "外地电话拨号ToolStripMenuItem", "013812345678");
                 //本地区号的号码去掉区号
-                Dial(main, page, box, "010-12345678", "电话拨号ToolStripMenuItem", "12345678");
+                Dial(main, page, box, "010-12345678", "本市电话拨号ToolStripMenuItem", "12345678");
                 //选中的不是号码
-                Dial(main, page, box, "张三", "电话拨号ToolStripMenuItem", null);
+                Dial(main, page, box, "张三", "本市电话拨号ToolStripMenuItem", null);
                 Assert.Equal("请选择正确的电话号码", App.Messages.Last());
             });
         }

@@ -202,7 +202,7 @@ namespace KeFuTong.Tests
                     Assert.Equal("完成", App.Get<Label>(main, "lblState").Text);
                 }
                 // 菜单里的三个客户模块页面
-                Assert.Contains(App.Get<ToolStripMenuItem>(main, "客户跟进ToolStripMenuItem"), App.Get<ToolStripMenuItem>(main, "功能导航ToolStripMenuItem").DropDownItems.Cast<ToolStripItem>());
+                Assert.Contains(App.Get<ToolStripMenuItem>(main, "客户跟进ToolStripMenuItem"), App.Get<ToolStripMenuItem>(main, "客户模块ToolStripMenuItem").DropDownItems.Cast<ToolStripItem>());
                 // 自动查找服务器
                 App.Click(main, "重新查找服务器ToolStripMenuItem");
                 Assert.Equal("http://trial.example", App.Get<ClientConfig>(main, "config").HttpServer);

@@ -43,8 +43,8 @@ namespace 客服通软件.dormeren.lanremex.com
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(客服通软件.dormeren.lanremex.com.MainForm));
             this.webBrowser = new csExWB.cEXWB();
             this.contextMenuStrip_InBrowser = new System.Windows.Forms.ContextMenuStrip(this.components);
-            this.电话拨号ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.加0拨号ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.本市电话拨号ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.外地电话拨号ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.copy = new System.Windows.Forms.ToolStripMenuItem();
             this.cut = new System.Windows.Forms.ToolStripMenuItem();
             this.paste = new System.Windows.Forms.ToolStripMenuItem();
@@ -54,9 +54,9 @@ namespace 客服通软件.dormeren.lanremex.com
             this.toolStripMenuItem注销 = new System.Windows.Forms.ToolStripMenuItem();
             this.toolStripMenuItem退出 = new System.Windows.Forms.ToolStripMenuItem();
             this.menuStrip = new System.Windows.Forms.MenuStrip();
-            this.系统ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.用户模块ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.注销用户ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.功能导航ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.客户模块ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.客户管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.客户跟进ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.消费记录管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -75,7 +75,7 @@ namespace 客服通软件.dormeren.lanremex.com
             this.重新查找服务器ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.手工输入服务器地址ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.客户宝ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
-            this.打开客户宝管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
+            this.重新检测客户宝ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.录音管理ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.电话设置ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.开启客户宝ToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
@@ -175,28 +175,28 @@ namespace 客服通软件.dormeren.lanremex.com
             // contextMenuStrip_InBrowser
             // 
             this.contextMenuStrip_InBrowser.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.电话拨号ToolStripMenuItem,
-            this.加0拨号ToolStripMenuItem,
+            this.本市电话拨号ToolStripMenuItem,
+            this.外地电话拨号ToolStripMenuItem,
             this.copy,
             this.cut,
             this.paste,
             this.delete});
-            this.contextMenuStrip_InBrowser.Name = "contextMenuStrip1";
+            this.contextMenuStrip_InBrowser.Name = "contextMenuStrip_InBrowser";
             this.contextMenuStrip_InBrowser.Size = new System.Drawing.Size(158, 136);
             // 
-            // 电话拨号ToolStripMenuItem
+            // 本市电话拨号ToolStripMenuItem
             // 
-            this.电话拨号ToolStripMenuItem.Name = "电话拨号ToolStripMenuItem";
-            this.电话拨号ToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
-            this.电话拨号ToolStripMenuItem.Text = "本市电话拨号";
-            this.电话拨号ToolStripMenuItem.Click += new System.EventHandler(this.本市电话拨号ToolStripMenuItem_Click);
+            this.本市电话拨号ToolStripMenuItem.Name = "本市电话拨号ToolStripMenuItem";
+            this.本市电话拨号ToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
+            this.本市电话拨号ToolStripMenuItem.Text = "本市电话拨号";
+            this.本市电话拨号ToolStripMenuItem.Click += new System.EventHandler(this.本市电话拨号ToolStripMenuItem_Click);
             // 
-            // 加0拨号ToolStripMenuItem
+            // 外地电话拨号ToolStripMenuItem
             // 
-            this.加0拨号ToolStripMenuItem.Name = "加0拨号ToolStripMenuItem";
-            this.加0拨号ToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
-            this.加0拨号ToolStripMenuItem.Text = "外地电话拨号";
-            this.加0拨号ToolStripMenuItem.Click += new System.EventHandler(this.外地电话拨号ToolStripMenuItem_Click);
+            this.外地电话拨号ToolStripMenuItem.Name = "外地电话拨号ToolStripMenuItem";
+            this.外地电话拨号ToolStripMenuItem.Size = new System.Drawing.Size(157, 22);
+            this.外地电话拨号ToolStripMenuItem.Text = "外地电话拨号";
+            this.外地电话拨号ToolStripMenuItem.Click += new System.EventHandler(this.外地电话拨号ToolStripMenuItem_Click);
             // 
             // copy
             // 
@@ -249,8 +249,8 @@ namespace 客服通软件.dormeren.lanremex.com
             // menuStrip
             // 
             this.menuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.系统ToolStripMenuItem,
-            this.功能导航ToolStripMenuItem,
+            this.用户模块ToolStripMenuItem,
+            this.客户模块ToolStripMenuItem,
             this.短信模块ToolStripMenuItem,
             this.系统模块ToolStripMenuItem,
             this.客户宝ToolStripMenuItem,
@@ -261,13 +261,13 @@ namespace 客服通软件.dormeren.lanremex.com
             this.menuStrip.TabIndex = 1;
             this.menuStrip.Text = "menuStrip1";
             // 
-            // 系统ToolStripMenuItem
+            // 用户模块ToolStripMenuItem
             // 
-            this.系统ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.用户模块ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.注销用户ToolStripMenuItem});
-            this.系统ToolStripMenuItem.Name = "系统ToolStripMenuItem";
-            this.系统ToolStripMenuItem.Size = new System.Drawing.Size(68, 21);
-            this.系统ToolStripMenuItem.Text = "用户模块";
+            this.用户模块ToolStripMenuItem.Name = "用户模块ToolStripMenuItem";
+            this.用户模块ToolStripMenuItem.Size = new System.Drawing.Size(68, 21);
+            this.用户模块ToolStripMenuItem.Text = "用户模块";
             // 
             // 注销用户ToolStripMenuItem
             // 
@@ -276,17 +276,17 @@ namespace 客服通软件.dormeren.lanremex.com
             this.注销用户ToolStripMenuItem.Text = "注销用户";
             this.注销用户ToolStripMenuItem.Click += new System.EventHandler(this.注销用户ToolStripMenuItem_Click);
             // 
-            // 功能导航ToolStripMenuItem
+            // 客户模块ToolStripMenuItem
             // 
-            this.功能导航ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.客户模块ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.客户管理ToolStripMenuItem,
             this.客户跟进ToolStripMenuItem,
             this.消费记录管理ToolStripMenuItem,
             this.客户照片管理ToolStripMenuItem,
             this.客户分组管理ToolStripMenuItem});
-            this.功能导航ToolStripMenuItem.Name = "功能导航ToolStripMenuItem";
-            this.功能导航ToolStripMenuItem.Size = new System.Drawing.Size(68, 21);
-            this.功能导航ToolStripMenuItem.Text = "客户模块";
+            this.客户模块ToolStripMenuItem.Name = "客户模块ToolStripMenuItem";
+            this.客户模块ToolStripMenuItem.Size = new System.Drawing.Size(68, 21);
+            this.客户模块ToolStripMenuItem.Text = "客户模块";
             // 
             // 客户管理ToolStripMenuItem
             // 
@@ -420,7 +420,7 @@ namespace 客服通软件.dormeren.lanremex.com
             // 客户宝ToolStripMenuItem
             // 
             this.客户宝ToolStripMenuItem.DropDownItems.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.打开客户宝管理ToolStripMenuItem,
+            this.重新检测客户宝ToolStripMenuItem,
             this.录音管理ToolStripMenuItem,
             this.电话设置ToolStripMenuItem,
             this.开启客户宝ToolStripMenuItem,
@@ -429,12 +429,12 @@ namespace 客服通软件.dormeren.lanremex.com
             this.客户宝ToolStripMenuItem.Size = new System.Drawing.Size(56, 21);
             this.客户宝ToolStripMenuItem.Text = "客户宝";
             // 
-            // 打开客户宝管理ToolStripMenuItem
+            // 重新检测客户宝ToolStripMenuItem
             // 
-            this.打开客户宝管理ToolStripMenuItem.Name = "打开客户宝管理ToolStripMenuItem";
-            this.打开客户宝管理ToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
-            this.打开客户宝管理ToolStripMenuItem.Text = "重新检测客户宝";
-            this.打开客户宝管理ToolStripMenuItem.Click += new System.EventHandler(this.重新检测客户宝ToolStripMenuItem_Click);
+            this.重新检测客户宝ToolStripMenuItem.Name = "重新检测客户宝ToolStripMenuItem";
+            this.重新检测客户宝ToolStripMenuItem.Size = new System.Drawing.Size(160, 22);
+            this.重新检测客户宝ToolStripMenuItem.Text = "重新检测客户宝";
+            this.重新检测客户宝ToolStripMenuItem.Click += new System.EventHandler(this.重新检测客户宝ToolStripMenuItem_Click);
             // 
             // 录音管理ToolStripMenuItem
             // 
@@ -716,7 +716,7 @@ namespace 客服通软件.dormeren.lanremex.com
             this.lblFangfa2.Size = new System.Drawing.Size(237, 19);
             this.lblFangfa2.TabIndex = 1;
             this.lblFangfa2.Text = "自动搜索服务器，点击开始";
-            this.lblFangfa2.Click += new System.EventHandler(this.label11_Click);
+            this.lblFangfa2.Click += new System.EventHandler(this.lblFangfa2_Click);
             // 
             // lblErrorDetail
             // 
@@ -850,9 +850,9 @@ namespace 客服通软件.dormeren.lanremex.com
 
         private csExWB.cEXWB webBrowser;
         private System.Windows.Forms.MenuStrip menuStrip;
-        private System.Windows.Forms.ToolStripMenuItem 系统ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 用户模块ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 注销用户ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 功能导航ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 客户模块ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 客户管理ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 客户跟进ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 消费记录管理ToolStripMenuItem;
@@ -883,11 +883,11 @@ namespace 客服通软件.dormeren.lanremex.com
         private System.Windows.Forms.Label lblState;
         private System.Windows.Forms.ToolStripMenuItem 重新查找服务器ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 客户宝ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 打开客户宝管理ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 重新检测客户宝ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 录音管理ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 电话设置ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 加0拨号ToolStripMenuItem;
-        private System.Windows.Forms.ToolStripMenuItem 电话拨号ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 外地电话拨号ToolStripMenuItem;
+        private System.Windows.Forms.ToolStripMenuItem 本市电话拨号ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem 退出软件ToolStripMenuItem;
         private System.Windows.Forms.ToolStripMenuItem copy;
         private System.Windows.Forms.ToolStripMenuItem delete;

@@ -41,8 +41,8 @@ namespace 客服通软件.dormeren.lanremex.com
         public MainForm()
         {
             //参数 "/?" TC板模式
-            string[] names = System.Environment.GetCommandLineArgs();
-            if (names.Length <= 2)
+            string[] args = System.Environment.GetCommandLineArgs();
+            if (args.Length <= 2)
             {
                 InitializeComponent();
                 CheckForIllegalCrossThreadCalls = false;
@@ -68,8 +68,7 @@ namespace 客服通软件.dormeren.lanremex.com
         {
             try
             {
-                int msgID = m.Msg;
-                if (msgID == WM_QUERYENDSESSION)   //关闭系统消息
+                if (m.Msg == WM_QUERYENDSESSION)   //关闭系统消息
                 {
                     if (!isExitApp)
                     {
@@ -219,15 +218,13 @@ namespace 客服通软件.dormeren.lanremex.com
         public static string FromUnicodeByteArray(byte[] characters)
         {
             UnicodeEncoding encoding = new UnicodeEncoding();
-            string constructedString = encoding.GetString(characters);
-            return constructedString;
+            return encoding.GetString(characters);
         }
 
         public static string FromASCIIByteArray(byte[] characters)
         {
             ASCIIEncoding encoding = new ASCIIEncoding();
-            string constructedString = encoding.GetString(characters);
-            return constructedString;
+            return encoding.GetString(characters);
         }
 
         protected override void DefWndProc(ref Message m)
@@ -923,8 +920,8 @@ namespace 客服通软件.dormeren.lanremex.com
             }
 
             //加上系统设置的编号
-            string postData1 = "KFT-Client-Code: " + GetHardCode.HardCode + "\r\n";
-            postData1 += "KFT-Client-PCName: " + System.Environment.MachineName + "\r\n";
+            string kftHeaders = "KFT-Client-Code: " + GetHardCode.HardCode + "\r\n";
+            kftHeaders += "KFT-Client-PCName: " + System.Environment.MachineName + "\r\n";
 
             object PostData = null;
             if (e.postdata != null)
@@ -939,7 +936,7 @@ namespace 客服通软件.dormeren.lanremex.com
             }
             else
             {
-                e.headers += postData1;
+                e.headers += kftHeaders;
             }
 
             object Flags = null;
@@ -980,7 +977,7 @@ namespace 客服通软件.dormeren.lanremex.com
             try
             {
                 Uri uri = new Uri(URL);
-                if (uri != (Uri)null && !string.IsNullOrEmpty(uri.Query))
+                if (uri != null && !string.IsNullOrEmpty(uri.Query))
                 {
                     NameValueCollection query;
                     try
@@ -1079,11 +1076,10 @@ namespace 客服通软件.dormeren.lanremex.com
             {
                 Utils.Log("url=" + e.m_URL + "\r\nRedirectedUrl=" + e.m_RedirectedUrl, "webBrowser_FileDownloadExStart");
             }
-            string url = e.m_URL;
-            string url1 = e.m_RedirectedUrl;
-            if (Utils.IsURL(url1))
+            string redirectedUrl = e.m_RedirectedUrl;
+            if (Utils.IsURL(redirectedUrl))
             {
-                if (TryDownloadFile(url1))
+                if (TryDownloadFile(redirectedUrl))
                 {
                     e.Cancel = true;
                 }
@@ -1562,7 +1558,7 @@ namespace 客服通软件.dormeren.lanremex.com
             panelBG.Show();
         }
 
-        private void label11_Click(object sender, EventArgs e)
+        private void lblFangfa2_Click(object sender, EventArgs e)
         {
             AutoFindServer();
         }
