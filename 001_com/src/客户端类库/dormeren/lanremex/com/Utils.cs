@@ -384,7 +384,6 @@ namespace 客户端类库.dormeren.lanremex.com
             sourceStr = sourceStr.Replace("\b", "\\b");
             sourceStr = sourceStr.Replace("\t", "\\t");
             sourceStr = sourceStr.Replace("\n", "\\n");
-            sourceStr = sourceStr.Replace("\n", "\\n");
             sourceStr = sourceStr.Replace("\f", "\\f");
             sourceStr = sourceStr.Replace("\r", "\\r");
             sourceStr = sourceStr.Replace("\"", "\\\"");
@@ -844,9 +843,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 using (System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding))
                 {
-                    string siteContent = responseStream.ReadToEnd();
-                    webResponse.Close();
-                    return siteContent;
+                    return responseStream.ReadToEnd();
                 }
             }
             catch (Exception ex)
@@ -952,9 +949,7 @@ namespace 客户端类库.dormeren.lanremex.com
                 HttpWebResponse webResponse = (HttpWebResponse)webRequest.GetResponse();
                 using (System.IO.StreamReader responseStream = new System.IO.StreamReader(webResponse.GetResponseStream(), myEncoding))
                 {
-                    string siteContent = responseStream.ReadToEnd();
-                    webResponse.Close();
-                    return siteContent;
+                    return responseStream.ReadToEnd();
                 }
             }
             catch (Exception ex)
